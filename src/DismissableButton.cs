@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DismissableButton : MonoBehaviour {
+
+	public void Click ()
+	{
+		Destroy(this.gameObject);
+	}
+}
