@@ -302,12 +302,11 @@ public class Circle : MonoBehaviour {
 
     /// <summary>
     /// Only cuts a link while more than minNrOfConnections remain. Random.Range with int arguments
-    /// excludes the maximum, so the last connection can never be picked. With 4 links, only indices
-    /// 0 to 2 are chosen.
+    /// excludes the maximum, so passing the count draws over every link.
     /// </summary>
     public void DisconnectARandomConnection(int minNrOfConnections) {
         if (connectedCircles.Count > minNrOfConnections) {
-            int nrOfTheConnectionToBeCut = Mathf.RoundToInt(Random.Range(0, connectedCircles.Count - 1));
+            int nrOfTheConnectionToBeCut = Mathf.RoundToInt(Random.Range(0, connectedCircles.Count));
             DisconnectFromConnectedCircleNr(nrOfTheConnectionToBeCut);
         }
     }

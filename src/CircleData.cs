@@ -40,6 +40,10 @@ public class CircleData  {
 
 	public int ownerId;
 
+	public CircleData()
+	{
+	}
+
 	public CircleData(int tid)
 	{
 		id = tid;

@@ -177,7 +177,7 @@ public class General : MonoBehaviour {
 		
 		manageUI.difficultyNameAtGameStart = DifficultyNameFromMultiplier(difficulty);
 	}
-	void CleanLastGameStuff()
+	public void CleanLastGameStuff()
 	{
 		manageUI.RemoveAllCreatedUI();
 		generateMap.RemoveAllGameObjects();

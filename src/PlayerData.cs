@@ -13,6 +13,10 @@ public class PlayerData
 	public List<int> thingsOfTypeCreatedEver = new List<int>();
 	public List<int> thingsOfTypeFraggedEver = new List<int>();
 
+	public PlayerData()
+	{
+	}
+
 	public PlayerData (int tid)
 	{
 		id = tid;
