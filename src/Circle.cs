@@ -705,12 +705,11 @@ public class Circle : MonoBehaviour {
     }
 
     /// <summary>
-    /// This loop counts up over things while destroying them. If DestroySimple removes from the
-    /// list, indices shift.
+    /// DestroySimple removes each thing from the list, so the first one is taken until none is left.
     /// </summary>
     public void WipeOutEverything() {
-        for(int i = 0; i < things.Count; i++) {            
-            things[i].DestroySimple();            
+        while(things.Count > 0) {            
+            things[0].DestroySimple();            
         }
     }
 

@@ -63,4 +63,38 @@ public class MapTests
 		Assert.Equal(new List<Circle> { d, e, f }, general.aStar.Search(d, f));
 		Assert.Empty(general.aStar.Search(a, alone));
 	}
+
+	[Fact]
+	public void ARandomCutCanTakeTheLastLink()
+	{
+		General general = Game.Load(false);
+		int lastCut = 0;
+		for (int i = 0; i < 30; i++)
+		{
+			Circle middle = Game.NewCircle(general, 12, 12);
+			Circle last = Game.NewCircle(general, 12, 24);
+			general.generateMap.Link(Game.NewCircle(general, 0, 12), middle, 0);
+			general.generateMap.Link(middle, Game.NewCircle(general, 24, 12), 0);
+			general.generateMap.Link(middle, last, 1);
+
+			middle.DisconnectARandomConnection(2);
+
+			Assert.Equal(2, middle.connectedCircles.Count);
+			lastCut += last.connectedCircles.Count == 0 ? 1 : 0;
+		}
+		Assert.InRange(lastCut, 1, 29);
+	}
+
+	[Fact]
+	public void WipeOutEverythingRemovesAllThings()
+	{
+		General general = Game.Load();
+		Circle start = general.playerStartCircle;
+		Assert.True(start.things.Count > 2);
+
+		start.WipeOutEverything();
+
+		Assert.Empty(start.things);
+		Assert.Empty(general.allThings);
+	}
 }
