@@ -19,6 +19,11 @@ public static class Game
 		return GameObject.Find("Manager").GetComponent<General>();
 	}
 
+	public static Thing NewThing(General general, int ttypeId, Circle tcircle, int tplayerId)
+	{
+		return general.generateMap.CreateThing(tcircle.currentPos.x, tcircle.currentPos.y, general.manageContent.thingTypes[ttypeId], tcircle, general.players[tplayerId], null, 0);
+	}
+
 	public static Circle NewCircle(General general, float x, float y)
 	{
 		return Object.Instantiate(general.generateMap.circlePrefab, new Vector3(x, y, 0), Quaternion.identity).GetComponent<Circle>();

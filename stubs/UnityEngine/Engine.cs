@@ -163,7 +163,7 @@ namespace UnityEngine
 				}
 				else if (spriteRenderer != null && spriteRenderer.enabled && spriteRenderer.sprite != null)
 				{
-					shown = spriteRenderer.sprite.name;
+					shown = spriteRenderer.sprite.name + (spriteRenderer.color.a < 1 ? " (fading)" : "");
 				}
 				if (shown != null)
 				{
