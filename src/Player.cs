@@ -38,7 +38,7 @@ public class Player {
 			name = "Evil Kingdom";
 			break;
 		default:
-			name = "Unknown;";
+			name = "Unknown";
 			break;
 		}
 		color = GameObject.Find("Manager").GetComponent<ManageUI>().playerColors[id];
