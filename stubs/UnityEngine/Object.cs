@@ -216,7 +216,7 @@ namespace UnityEngine
 			{
 				if (update == null)
 				{
-					MethodInfo method = GetType().GetMethod("Update", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
+					MethodInfo method = Message("Update");
 					update = method == null ? () => { } : (Action)Delegate.CreateDelegate(typeof(Action), this, method);
 				}
 				update();
@@ -224,9 +224,14 @@ namespace UnityEngine
 		}
 
 		// Messages are found by name, as Unity finds them.
+		MethodInfo Message(string message)
+		{
+			return GetType().GetMethod(message, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
+		}
+
 		internal void Send(string message)
 		{
-			MethodInfo method = GetType().GetMethod(message, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
+			MethodInfo method = Message(message);
 			if (method != null && !destroyed)
 			{
 				method.Invoke(this, null);
