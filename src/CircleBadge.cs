@@ -23,9 +23,9 @@ public class CircleBadge : MonoBehaviour {
 
 	}
 
-	public void Init(Circle tcricle)
+	public void Init(Circle tcircle)
 	{
-		circle = tcricle;
+		circle = tcircle;
 		RefreshInfo();
 	}
 

@@ -33,10 +33,10 @@ public class DeadThing : MonoBehaviour {
 		initDone = 0;
 	}
 
-	public void Init(Circle tcricle, ThingType tthingType, Thing killingThing)
+	public void Init(Circle tcircle, ThingType tthingType, Thing killingThing)
 	{
 		thingType = tthingType;
-		circle = tcricle;
+		circle = tcircle;
 		if (circle == null || thingType == null)
 		{
 			Debug.Log("Deadthing destroyed. Circle: " + circle + " thingtype: " + thingType);
