@@ -317,16 +317,16 @@ public class General : MonoBehaviour {
 			{
 				if (thingType.unlockRequirements.Count > 0)
 				{
-					int allRequirementFulfilled = 0;
+					int aRequirementIsMissing = 0;
 					foreach (ThingType reqType in thingType.unlockRequirements)
 					{
 						if (reqType.hasBeenBuiltInThisMap == 0)
 						{
-							allRequirementFulfilled = 1;
+							aRequirementIsMissing = 1;
 							break;
 						}
 					}
-					if (allRequirementFulfilled == 0)
+					if (aRequirementIsMissing == 0)
 					{
 						if (thingType.locked == 1 && thingType.isBuildable == 1)
 						{
