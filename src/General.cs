@@ -346,8 +346,7 @@ public class General : MonoBehaviour {
 			return Vector2.zero;
 		}
 		Vector2 v = (p2 - p1);
-		Vector2 v2 = v / v.magnitude;
-		return v2 * distance;
+		return v / v.magnitude * distance;
 	}
 	public static int PointDirection(float x1, float y1, float x2, float y2)
 	{
@@ -368,8 +367,7 @@ public class General : MonoBehaviour {
 	}
 	public List<Circle> DoAstar(Circle startCircle, Circle targetCircle)
 	{
-		List<Circle> path = aStar.Search(startCircle, targetCircle);
-		return path;
+		return aStar.Search(startCircle, targetCircle);
 	}
 	public void CheckLossCondition()
 	{
